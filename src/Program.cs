@@ -14,13 +14,13 @@ namespace CwsTest
             string inputFile = args[0];
             string outputFile = args[1];
 
-            int uncomppressedSize = 8;
+            int headerSize = 8;
 
             List<byte> bytes = new List<byte>(File.ReadAllBytes(inputFile));
 
             // Inputs shorter than 8 bytes make GetRange throw before anything is written.
-            byte[] headerBytes = bytes.GetRange(0, uncomppressedSize).ToArray();
-            byte[] payloadBytes = bytes.GetRange(uncomppressedSize, bytes.Count - uncomppressedSize).ToArray();
+            byte[] headerBytes = bytes.GetRange(0, headerSize).ToArray();
+            byte[] payloadBytes = bytes.GetRange(headerSize, bytes.Count - headerSize).ToArray();
 
             using (MemoryStream msr2 = new MemoryStream(payloadBytes))
             {
