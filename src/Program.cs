@@ -22,11 +22,11 @@ namespace CwsTest
             byte[] headerBytes = bytes.GetRange(0, headerSize).ToArray();
             byte[] payloadBytes = bytes.GetRange(headerSize, bytes.Count - headerSize).ToArray();
 
-            using (MemoryStream msr2 = new MemoryStream(payloadBytes))
+            using (MemoryStream payloadStream = new MemoryStream(payloadBytes))
             {
                 // Each read returns at most 255 bytes.
                 int bufferSize = 0xff;
-                ZInputStream zInputStream = new ZInputStream(msr2);
+                ZInputStream zInputStream = new ZInputStream(payloadStream);
 
                 //collect the decompressed data
                 List<byte> decompressedBytes = new List<byte>();
@@ -55,7 +55,7 @@ namespace CwsTest
 
                 //close the stream
                 zInputStream.Close();
-                msr2.Close();
+                payloadStream.Close();
             }
 
             List<byte> buildBytes = new List<byte>();
